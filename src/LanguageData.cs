@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//la liste de langues proposées
+public class LanguageData : ScriptableObject {
+    public LanguageInformation[] availableLanguages;
+    public string defaultLangIdentifier = "french";
+}

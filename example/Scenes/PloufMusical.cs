@@ -1,0 +1,7 @@
+// Scenes of the game: placeholder until built.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    static void PloufMusical() { Kit.Camera(); }
+}

@@ -1,0 +1,6 @@
+public enum CalibrationStatus {
+    NeedCalibrationAtStart,
+    NeedCalibration,
+    InCalibrating,
+    Calibrated
+}

@@ -1,0 +1,7 @@
+// what DataManager saves
+public enum ElementsToSave {
+    OPTIONS,
+    MUTE,
+    LANGUAGE,
+    QUALITY
+}

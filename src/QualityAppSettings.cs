@@ -1,0 +1,5 @@
+public enum QualityAppSettings {
+    FAST,
+    MEDIUM,
+    HIGH
+}

@@ -1,0 +1,4 @@
+public enum eBundleType {
+    Magic,
+    Plouf
+}

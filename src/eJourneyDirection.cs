@@ -1,0 +1,4 @@
+public enum eJourneyDirection {
+    Right = 1,
+    Left = -1
+}

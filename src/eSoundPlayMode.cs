@@ -1,0 +1,4 @@
+public enum eSoundPlayMode {
+    normal,
+    fade
+}

@@ -1,0 +1,14 @@
+// Stand-in for the UI kit's UIEventTrigger: runs delegate lists on the press, release and click messages.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIEventTrigger : MonoBehaviour
+{
+    public List<EventDelegate> onPress = new List<EventDelegate>();
+    public List<EventDelegate> onRelease = new List<EventDelegate>();
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    void OnPress(bool pressed) { EventDelegate.Execute(pressed ? onPress : onRelease); }
+
+    void OnClick() { EventDelegate.Execute(onClick); }
+}

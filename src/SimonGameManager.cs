@@ -126,7 +126,7 @@ public class SimonGameManager : MonoBehaviour {
 
         // start game
         m_isListening = true;
-        cantPlayCollider.SetActive(true);
+        outOfTimeCollider.SetActive(true);
 
         ambiantMusic.playAsAmbiantWithFade();
 

@@ -193,7 +193,6 @@ public class SplashScreenManager : MonoBehaviour
 			splashCurrentAlphaValue = splashOldAlphaValue;
 			splashDisplayTimer = -1;
 			splashStartFadeTimer = Time.time;
-			StartCoroutine("nextSplash");
 		}
 	}
 }

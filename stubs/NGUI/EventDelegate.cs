@@ -1,14 +1,18 @@
-// Stand-in for the UI kit's EventDelegate: calls a method by name on a target, with an optional GameObject argument.
+// Stand-in for the UI kit's EventDelegate: calls a method by name on a target, with an optional argument (a GameObject or a value).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public MonoBehaviour target;
     public string methodName;
-    public GameObject parameter;
+    public object parameter;
+
+    public EventDelegate() { }
 
     public EventDelegate(MonoBehaviour target, string methodName)
     {
@@ -26,7 +30,9 @@ public class EventDelegate
         if (!target) return;
         for (Type t = target.GetType(); t != null; t = t.BaseType)
         {
-            MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            // Of overloads, the one taking the argument if there is one, else the one without.
+            MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                .Where(x => x.Name == methodName).OrderBy(x => x.GetParameters().Length != (parameter != null ? 1 : 0)).FirstOrDefault();
             if (m == null) continue;
             m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 1 ? new object[] { parameter } : null, null);
             return;

@@ -10,6 +10,8 @@ public abstract class UITweener : MonoBehaviour
     public GameObject eventReceiver;
     public string callWhenFinished;
     public float tweenFactor;
+    // Maps the factor to the sampled value, e.g. out and back for a pop.
+    public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
     float direction = 1f;
 
     protected abstract void OnUpdate(float factor);
@@ -29,13 +31,13 @@ public abstract class UITweener : MonoBehaviour
         else if (direction > 0f ? tweenFactor >= 1f : tweenFactor <= 0f)
         {
             tweenFactor = Mathf.Clamp01(tweenFactor);
-            OnUpdate(tweenFactor);
+            OnUpdate(animationCurve.Evaluate(tweenFactor));
             enabled = false;
             if (eventReceiver && !string.IsNullOrEmpty(callWhenFinished))
                 eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
             return;
         }
-        OnUpdate(tweenFactor);
+        OnUpdate(animationCurve.Evaluate(tweenFactor));
     }
 
     public void Play(bool forward)
@@ -58,6 +60,6 @@ public abstract class UITweener : MonoBehaviour
     public void ResetToBeginning()
     {
         tweenFactor = direction > 0f ? 0f : 1f;
-        OnUpdate(tweenFactor);
+        OnUpdate(animationCurve.Evaluate(tweenFactor));
     }
 }

@@ -164,7 +164,12 @@ namespace UnityEngine
             building = true;
             try { build(); }
             finally { building = false; }
-            foreach (GameObject go in objects.Skip(first).ToList()) Wake(go);
+            foreach (GameObject go in objects.Skip(first).ToList())
+                if (!go.awoken && !go.destroyed && go.activeInHierarchy)
+                {
+                    go.awoken = true;
+                    foreach (Component c in go.components.ToList()) WakeComponent(c);
+                }
         }
 
         internal static void Wake(GameObject root)

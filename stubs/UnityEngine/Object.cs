@@ -71,20 +71,17 @@ namespace UnityEngine
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            List<GameObject> made = new List<GameObject>();
-            GameObject copy = CopyTree(source, null, map, made);
+            GameObject copy = CopyTree(source, null, map);
             copy.name = source.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
-            if (!Host.building)
-                foreach (GameObject go in made) Host.Wake(go);
+            if (!Host.building) Host.Wake(copy);
             return map[original];
         }
 
-        static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map, List<GameObject> made)
+        static GameObject CopyTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject go = new GameObject(source.name);
-            made.Add(go);
             go.activeSelfFlag = source.activeSelfFlag;
             go.tag = source.tag;
             map[source] = go;
@@ -101,7 +98,7 @@ namespace UnityEngine
                 map[c] = n;
             }
             foreach (Transform child in source.transform.children.ToArray())
-                CopyTree(child.gameObject, go.transform, map, made);
+                CopyTree(child.gameObject, go.transform, map);
             return go;
         }
 

@@ -43,7 +43,7 @@ public class MagicNumberTests : GameTest
         Run("wait 0.7");
         Assert.Equal("2", Get<UILabel>("CountdownLabel").text);
         Assert.Equal("01:00", Get<UILabel>("TimerLabel").text);
-        Run("wait 1.7");
+        Run("wait 1.3");
         Assert.Equal("00:59", Get<UILabel>("TimerLabel").text);
         Assert.NotEqual(Quaternion.identity, Find("TimerNeedle").transform.localRotation);
         // Skipping walks through 15 distinct questions, then comes back to the first.

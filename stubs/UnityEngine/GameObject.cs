@@ -223,7 +223,7 @@ namespace UnityEngine
 
         internal bool Ready()
         {
-            if (wait is WaitForSeconds w) return Time.time >= w.until;
+            if (wait is WaitForSeconds w) return Time.time >= w.until - 1e-4f;
             if (wait is AsyncOperation op) return op.isDone;
             if (wait is WWW www) return www.isDone;
             if (wait is Coroutine c) return c.done;

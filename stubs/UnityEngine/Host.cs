@@ -82,13 +82,13 @@ namespace UnityEngine
         public static void Step()
         {
             frame++;
-            time += FrameTime;
+            time = frame * FrameTime;
             Input.BeginFrame();
             UICamera.ProcessInput();
             ForEachBehaviour(b => Call(b, "FixedUpdate", null, false));
             ForEachBehaviour(b => { if (!b.started) { b.started = true; Call(b, "Start", null, false); } });
             ForEachBehaviour(b => { if (b.started) Call(b, "Update", null, false); });
-            foreach (Invocation i in invokes.Where(i => i.time <= time).OrderBy(i => i.time).ToList())
+            foreach (Invocation i in invokes.Where(i => i.time <= time + 1e-4f).OrderBy(i => i.time).ToList())
             {
                 invokes.Remove(i);
                 if (i.target) Call(i.target, i.method, null, false);

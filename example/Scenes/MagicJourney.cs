@@ -58,19 +58,11 @@ public static partial class Scenes
         // The end screen lies in front of the level and blocks its taps.
         GameObject end = Kit.Go("EndScreen", null, 0, 0, -20);
         Kit.Collider(end, 1024, 768);
-        LabelIncrementDisplay minutes = Kit.Add<LabelIncrementDisplay>(Kit.Label("EndMinutes", end, -40, 100).gameObject, "stringFormat", "00", "countDelay", 0.1f);
-        LabelIncrementDisplay seconds = Kit.Add<LabelIncrementDisplay>(Kit.Label("EndSeconds", end, 40, 100).gameObject, "stringFormat", "00", "countDelay", 0.1f);
+        LabelIncrementDisplay minutes = Kit.Counter("EndMinutes", end, -40, 100, "00", 0.1f).GetComponent<LabelIncrementDisplay>();
+        LabelIncrementDisplay seconds = Kit.Counter("EndSeconds", end, 40, 100, "00", 0.1f).GetComponent<LabelIncrementDisplay>();
         UILabel best = Kit.Label("EndBestTime", end, 0, 40);
         GameObject newBest = Kit.Sprite("NewBest", end, 200, 100, "NewBest").gameObject;
-        GameObject starRow = Kit.Go("EndStars", end, 0, -80);
-        SpriteYNState[] endStars = new SpriteYNState[3];
-        for (int k = 0; k < 3; k++)
-        {
-            GameObject star = Kit.Sprite("EndStar" + (k + 1), starRow, -100 + 100 * k, 0, "StarOff").gameObject;
-            endStars[k] = Kit.Add<SpriteYNState>(star, "spriteNameYes", "StarOn", "spriteNameNo", "StarOff");
-            Kit.Tween<TweenScale>(star, 0.3f, false, "from", new Vector3(1.5f, 1.5f, 1), "to", Vector3.one);
-        }
-        StarHandler starHandler = Kit.Add<StarHandler>(starRow, "firstStar", endStars[0], "secondStar", endStars[1], "thirdStar", endStars[2], "defaultSpriteDepth", 5);
+        StarHandler starHandler = Kit.Stars("End", end, 0, -80, 100);
         GameObject next = Kit.Button("NextButton", end, 200, -250, 150, 80, manager, "NextLevel");
         Kit.Button("ReplayButton", end, 0, -250, 150, 80, manager, "ResetLevel");
         Kit.Button("SelectionButton", end, -200, -250, 150, 80, manager, "BackToSelection");

@@ -52,23 +52,13 @@ public static partial class Scenes
         // The end panel, in front of the blocker.
         GameObject end = Kit.Go("EndPanel", null, 0, 0, -20);
         Kit.Sprite("EndBackground", end, 0, 0, "EndBackground");
-        UILabel right = Kit.Label("RightCount", end, -120, 150, "00");
-        UILabel tries = Kit.Label("TriesCount", end, 120, 150, "00");
-        foreach (UILabel counter in new[] { right, tries })
-            Kit.Add<LabelIncrementDisplay>(counter.gameObject, "stringFormat", "00", "countDelay", 0.1f);
+        UILabel right = Kit.Counter("RightCount", end, -120, 150, "00", 0.1f);
+        UILabel tries = Kit.Counter("TriesCount", end, 120, 150, "00", 0.1f);
         UILabel bestRight = Kit.Label("BestRight", end, -120, 60);
         UILabel bestTotal = Kit.Label("BestTotal", end, 120, 60);
         GameObject newBest = Kit.Sprite("NewBest", end, 0, 0, "NewBest").gameObject;
         newBest.SetActive(false);
-        GameObject stars = Kit.Go("Stars", end, 0, -100);
-        SpriteYNState[] star = new SpriteYNState[3];
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject s = Kit.Sprite("Star" + (i + 1), stars, -120 + 120 * i, 0, "StarOff").gameObject;
-            Kit.Tween<TweenScale>(s, 0.4f, false, "from", new Vector3(2, 2, 1), "to", Vector3.one);
-            star[i] = Kit.Add<SpriteYNState>(s, "spriteNameYes", "StarOn", "spriteNameNo", "StarOff");
-        }
-        StarHandler starHandler = Kit.Add<StarHandler>(stars, "firstStar", star[0], "secondStar", star[1], "thirdStar", star[2], "defaultSpriteDepth", 5);
+        StarHandler starHandler = Kit.Stars("", end, 0, -100, 120);
         Kit.Button("ReplayButton", end, 0, -250, 160, 100, manager, "init");
         end.SetActive(false);
 
@@ -108,8 +98,8 @@ public static partial class Scenes
             "ipadGUI", ipad, "otherGUI", other, "questionLabels", new[] { question, ipadQuestion }, "answerButtonLabels", answerLabels,
             "questionPicture", picture, "questionFadeTweener", Fade(picture.gameObject), "questionElementsFadeTweener", elementFades.ToArray(),
             "feedbackGoodObject", good, "feedbackBadObject", bad,
-            "soundGood", Sound("SoundGood", "MagicNumberGood"), "soundBad", Sound("SoundBad", "MagicNumberBad"), "helpObject", help,
-            "startCoundown", 3, "startTime", 60f, "countdownLabel", countdown, "countDownSound", Sound("CountdownSound", "MagicNumberCountdown", 2.1f),
+            "soundGood", Kit.Sound("SoundGood", "MagicNumberGood"), "soundBad", Kit.Sound("SoundBad", "MagicNumberBad"), "helpObject", help,
+            "startCoundown", 3, "startTime", 60f, "countdownLabel", countdown, "countDownSound", Kit.Sound("CountdownSound", "MagicNumberCountdown", 2.1f),
             "timerLabel", timer, "timerNeedle", needle.transform, "outOfTimeCollider", blocker, "finishGameObject", end,
             "newBestScoreObject", newBest, "counterRightLabel", right, "counterWrongLabel", tries,
             "previousBestRightLabel", bestRight, "previousBestTotalLabel", bestTotal, "starHandler", starHandler);
@@ -128,10 +118,6 @@ public static partial class Scenes
         return tween;
     }
 
-    static SoundLaunch Sound(string name, string clip, float seconds = 1f)
-    {
-        return Kit.Add<SoundLaunch>(Kit.Go(name), "clip", Kit.Clip(clip, seconds));
-    }
 
     // One finger's feedback: a fill that grows while held, a pop on success and a flash for every change.
     static MagicNumberTouchFeedback TouchFeedbackPrefab()

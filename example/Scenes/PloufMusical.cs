@@ -41,28 +41,18 @@ public static partial class Scenes
         // The end panel, in front of the notes and the blockers.
         GameObject end = Kit.Go("EndGamePanel", null, 0, 0, -20);
         Kit.Collider(Kit.Sprite("EndBackground", end, 0, 0, "EndBackground").gameObject, 1024, 768);
-        UILabel points = Kit.Label("PointCounter", end, -120, 150, "0");
-        UILabel best = Kit.Label("BestPointCount", end, 120, 150, "0");
-        foreach (UILabel counter in new[] { points, best })
-            Kit.Add<LabelIncrementDisplay>(counter.gameObject, "stringFormat", "0", "countDelay", 0.1f);
+        UILabel points = Kit.Counter("PointCounter", end, -120, 150, "0", 0.1f);
+        UILabel best = Kit.Counter("BestPointCount", end, 120, 150, "0", 0.1f);
         GameObject newBest = Kit.Sprite("NewBestScore", end, 120, 220, "NewBestScore").gameObject;
-        GameObject stars = Kit.Go("Stars", end, 0, 40);
-        SpriteYNState[] star = new SpriteYNState[3];
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject go = Kit.Sprite("Star" + (i + 1), stars, -120 + 120 * i, 0, "StarOff").gameObject;
-            star[i] = Kit.Add<SpriteYNState>(go, "spriteNameYes", "StarOn", "spriteNameNo", "StarOff");
-            Kit.Tween<TweenScale>(go, 0.3f, false, "from", new Vector3(1.5f, 1.5f, 1), "to", Vector3.one);
-        }
-        StarHandler starHandler = Kit.Add<StarHandler>(stars, "firstStar", star[0], "secondStar", star[1], "thirdStar", star[2], "defaultSpriteDepth", 5);
+        StarHandler starHandler = Kit.Stars("", end, 0, 40, 120);
         Kit.Button("ReplayButton", end, -100, -150, 160, 100, manager, "replay").transform.localPosition = new Vector3(-100, -150, -1);
         Kit.Button("EndBackButton", end, 100, -150, 160, 100, transition, "showGameMenuScene").transform.localPosition = new Vector3(100, -150, -1);
         end.SetActive(false);
 
         Kit.Set(manager, "ploufAnimator", plouf, "noteArray", notes, "listenFeedback", listen, "yourTurnFeedback", yourTurn,
-            "fxGood", MusicalSound("FxGood", "PloufGood"), "fxBad", MusicalSound("FxBad", "PloufBad"),
-            "fxYourTurn", MusicalSound("FxYourTurn", "PloufYourTurn"), "fxListen", MusicalSound("FxListen", "PloufListen"),
-            "ambiantMusic", MusicalSound("AmbiantMusic", "PloufMusicalLoop", 60f), "countDownSound", MusicalSound("CountDownSound", "PloufCountdown", 3f),
+            "fxGood", Kit.Sound("FxGood", "PloufGood"), "fxBad", Kit.Sound("FxBad", "PloufBad"),
+            "fxYourTurn", Kit.Sound("FxYourTurn", "PloufYourTurn"), "fxListen", Kit.Sound("FxListen", "PloufListen"),
+            "ambiantMusic", Kit.Sound("AmbiantMusic", "PloufMusicalLoop", 60f), "countDownSound", Kit.Sound("CountDownSound", "PloufCountdown", 3f),
             "scoreLabel", score, "startCoundown", 3, "countdownLabel", countdown, "cantPlayCollider", cantPlay, "outOfTimeCollider", outOfTime,
             "pointCounterLabel", points, "bestPointCountLabel", best, "newBestScoreObject", newBest, "endGamePanel", end, "starHandler", starHandler);
     }
@@ -74,8 +64,4 @@ public static partial class Scenes
         return Kit.Tween<TweenAlpha>(sprite.gameObject, 0.5f, false, "from", 0f, "to", 1f);
     }
 
-    static SoundLaunch MusicalSound(string name, string clip, float seconds = 1f)
-    {
-        return Kit.Add<SoundLaunch>(Kit.Go(name), "clip", Kit.Clip(clip, seconds));
-    }
 }

@@ -72,7 +72,7 @@ public static partial class Scenes
         GameObject help = Kit.Sprite("SpamHelp", spam, 0, 0, "SpamHelp").gameObject;
         help.SetActive(false);
         AntiSpamController antiSpam = Kit.Add<AntiSpamController>(spam, "helpPopup", help, "alphaControllers", bubbles,
-            "cleanFx", TreasureSound(sounds, "PloufTreasuresClean"));
+            "cleanFx", Kit.Sound("PloufTreasuresClean", "PloufTreasuresClean", 1f, sounds));
         spam.SetActive(false);
 
         // Blocks every tap during the countdown and after the time is out.
@@ -82,24 +82,24 @@ public static partial class Scenes
 
         // End panel, in front of the blocking collider.
         GameObject end = Kit.Go("EndPanel", null, 0, 0, -20);
-        UILabel count = Counter("EndCount", end, -60, 120, "00", 0.2f);
-        UILabel total = Counter("EndTotal", end, 60, 120, "00", 0.2f);
-        UILabel time = Counter("EndTime", end, 0, 60, "00:00", 0.01f);
+        UILabel count = Kit.Counter("EndCount", end, -60, 120, "00", 0.2f);
+        UILabel total = Kit.Counter("EndTotal", end, 60, 120, "00", 0.2f);
+        UILabel time = Kit.Counter("EndTime", end, 0, 60, "00:00", 0.01f);
         UILabel bestCount = Kit.Label("BestCount", end, -60, -20);
         UILabel bestTotal = Kit.Label("BestTotal", end, 60, -20);
         UILabel bestTime = Kit.Label("BestTime", end, 0, -60);
         GameObject newBest = Kit.Sprite("NewBest", end, 200, 60, "NewBest").gameObject;
         newBest.SetActive(false);
-        StarHandler stars = TreasureStars("End", end, 0, 220, 80, true);
+        StarHandler stars = Kit.Stars("End", end, 0, 220, 80, true);
         Kit.Button("EndBackToMapButton", end, -120, -200, 160, 80, manager, "OnBackToMap");
         Kit.Button("ReplayButton", end, 120, -200, 160, 80, manager, "OnStartLevel");
         end.SetActive(false);
 
         Kit.Set(manager, "allCountries", countries, "firstUnlockedLevelName", "PloufTreasuresLevel1",
-            "startLevelFx", TreasureSound(sounds, "PloufTreasuresStart"), "goodFeedbackFx", TreasureSound(sounds, "PloufTreasuresFound"),
-            "spamFx", TreasureSound(sounds, "PloufTreasuresSpam"), "mapAmbiant", mapMusic, "ingameAmbiant", ingameMusic,
+            "startLevelFx", Kit.Sound("PloufTreasuresStart", "PloufTreasuresStart", 1f, sounds), "goodFeedbackFx", Kit.Sound("PloufTreasuresFound", "PloufTreasuresFound", 1f, sounds),
+            "spamFx", Kit.Sound("PloufTreasuresSpam", "PloufTreasuresSpam", 1f, sounds), "mapAmbiant", mapMusic, "ingameAmbiant", ingameMusic,
             "ingameTracks", new[] { Kit.Clip("PloufTreasuresTrack1", 60f), Kit.Clip("PloufTreasuresTrack2", 60f), Kit.Clip("PloufTreasuresTrack3", 60f) },
-            "startCoundown", 3, "startTime", 60f, "countdownLabel", countdown, "countDownSound", TreasureSound(sounds, "PloufTreasuresCountdown"),
+            "startCoundown", 3, "startTime", 60f, "countdownLabel", countdown, "countDownSound", Kit.Sound("PloufTreasuresCountdown", "PloufTreasuresCountdown", 1f, sounds),
             "timerLabel", timer, "timerNeedle", needle.transform, "outOfTimeCollider", outOfTime, "newBestScoreObject", newBest,
             "ingamePanel", ingame, "endGamePanel", end, "selectionMenuPanel", selection,
             "numberOfObjects", 6, "minNumberOfObjectsToUnlockLevel", 4, "levelContainer", levelContainer.transform, "objectLabels", labels,
@@ -136,37 +136,12 @@ public static partial class Scenes
             typeof(DrawCurve).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(path, null);
         }
         Kit.Set(pin, "levelName", "PloufTreasuresLevel" + index, "nextLevelToUnlock", "PloufTreasuresLevel" + (index % 3 + 1),
-            "starHandler", TreasureStars(n, go, 0, 60, 25, false), "pathToNextLevel", path, "fadeFeedback", fade,
+            "starHandler", Kit.Stars(n, go, 0, 60, 25, false), "pathToNextLevel", path, "fadeFeedback", fade,
             "gettingAttentionLoop", attention, "pinSprite", sprite.GetComponent<UISprite>(), "countrySubContainer", details,
             "timerContainer", timer, "buttonLock", locked, "buttonAvailable", play, "buttonRetry", retry);
         return pin;
     }
 
-    // Three stars (NAMEStars holding NAMEStar1..3); the end panel's pop with a scale tween.
-    static StarHandler TreasureStars(string n, GameObject parent, float x, float y, float spacing, bool pop)
-    {
-        GameObject go = Kit.Go(n + "Stars", parent, x, y);
-        SpriteYNState[] stars = new SpriteYNState[3];
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject star = Kit.Sprite(n + "Star" + (i + 1), go, (i - 1) * spacing, 0, "StarOff").gameObject;
-            stars[i] = Kit.Add<SpriteYNState>(star, "spriteNameYes", "StarOn", "spriteNameNo", "StarOff");
-            if (pop) Kit.Tween<TweenScale>(star, 0.3f, false, "from", new Vector3(2, 2, 1), "to", Vector3.one);
-        }
-        return Kit.Add<StarHandler>(go, "firstStar", stars[0], "secondStar", stars[1], "thirdStar", stars[2], "defaultSpriteDepth", 5);
-    }
-
-    static UILabel Counter(string name, GameObject parent, float x, float y, string format, float delay)
-    {
-        UILabel label = Kit.Label(name, parent, x, y);
-        Kit.Add<LabelIncrementDisplay>(label.gameObject, "stringFormat", format, "countDelay", delay);
-        return label;
-    }
-
-    static SoundLaunch TreasureSound(GameObject parent, string clip)
-    {
-        return Kit.Add<SoundLaunch>(Kit.Go(clip, parent), "clip", Kit.Clip(clip));
-    }
 
     // A level scene: its root and eight hidden objects, more than the six the game lists.
     static void PloufTreasuresLevel(int index)

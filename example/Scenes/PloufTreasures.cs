@@ -1,5 +1,4 @@
 // Plouf Treasures: the scrolling map of level pins, in-game and end panels, anti-spam overlay, and the level scenes of hidden objects.
-using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -133,7 +132,7 @@ public static partial class Scenes
             path = Kit.Add<DrawCurve>(pathGo, "curvePointPrefab", pointPrefab, "target", pathGo.transform,
                 "curvePos", new[] { Vector3.zero, toNext * 0.5f + new Vector3(0, 70, 0), toNext });
             // The curve runs in edit mode: the editor made its points once and saved it disabled.
-            typeof(DrawCurve).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(path, null);
+            path.manualUpdate();
         }
         Kit.Set(pin, "levelName", "PloufTreasuresLevel" + index, "nextLevelToUnlock", "PloufTreasuresLevel" + (index % 3 + 1),
             "starHandler", Kit.Stars(n, go, 0, 60, 25, false), "pathToNextLevel", path, "fadeFeedback", fade,

@@ -108,7 +108,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && (f.Attributes & FieldAttributes.NotSerialized) == 0;
+                    bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), true);
                     if (!serialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }

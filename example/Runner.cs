@@ -37,27 +37,9 @@ public class Runner
         switch (w[0])
         {
             case "wait": Host.Run(Number(w[1])); break;
-            case "tap":
-                Input.mousePosition = ScreenPosition(target);
-                Input.HostMouseDown(0);
-                Input.HostFingers(1);
-                Host.Step();
-                Input.HostMouseUp(0);
-                Input.HostFingers(0);
-                Host.Step();
-                break;
-            case "press":
-                Input.mousePosition = ScreenPosition(target);
-                Input.HostMouseDown(0);
-                Input.HostFingers(1);
-                Host.Step();
-                break;
-            case "release":
-                Input.mousePosition = ScreenPosition(target);
-                Input.HostMouseUp(0);
-                Input.HostFingers(0);
-                Host.Step();
-                break;
+            case "tap": Press(target, true); Press(target, false); break;
+            case "press": Press(target, true); break;
+            case "release": Press(target, false); break;
             case "mouse": Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); Host.Step(); break;
             case "down": Input.HostMouseDown(0); Host.Step(); break;
             case "up": Input.HostMouseUp(0); Host.Step(); break;
@@ -76,6 +58,16 @@ public class Runner
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("unknown command " + w[0]); break;
         }
+    }
+
+    // The pointer goes to the object; a mouse press and a touch begin or end there.
+    static void Press(GameObject target, bool down)
+    {
+        Input.mousePosition = ScreenPosition(target);
+        if (down) Input.HostMouseDown(0);
+        else Input.HostMouseUp(0);
+        Input.HostFingers(down ? 1 : 0);
+        Host.Step();
     }
 
     static void Contact(string message, GameObject a, string[] w)

@@ -53,6 +53,9 @@ public abstract class GameTest : IDisposable
 
     protected static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
 
+    // How many of the stars PREFIXStar1..3 are lit.
+    protected static int Stars(string prefix = "") { return Enumerable.Range(1, 3).Count(i => Get<UISprite>(prefix + "Star" + i).spriteName == "StarOn"); }
+
     protected static bool Logged(string text) { return Host.Log.Any(l => l.Contains(text)); }
 
     public void Dispose()

@@ -26,8 +26,6 @@ public class MagicNumberTests : GameTest
         for (int i = 0; i < right + wrong; i++) Answer(i < right);
     }
 
-    static int Stars() { return Enumerable.Range(1, 3).Count(i => Get<UISprite>("Star" + i).spriteName == "StarOn"); }
-
     [Fact]
     public void SessionShowsAQuestionThenCountsDownAndStartsTheTimer()
     {

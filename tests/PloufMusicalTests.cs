@@ -20,8 +20,6 @@ public class PloufMusicalTests : GameTest
         Run("tap Note" + (Notes()[Notes().Length - length] == "0" ? "1" : "0"));
     }
 
-    static int Stars() { return Enumerable.Range(1, 3).Count(i => Get<UISprite>("Star" + i).spriteName == "StarOn"); }
-
     [Fact]
     public void CountdownThenPlaysANoteAndGivesTheTurn()
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     public float duration = 1f;
     public Style style = Style.Once;
@@ -19,11 +19,7 @@ public abstract class UITweener : MonoBehaviour
     void Update()
     {
         tweenFactor += direction * Time.deltaTime / duration;
-        if (style == Style.Loop)
-        {
-            if (tweenFactor > 1f || tweenFactor < 0f) tweenFactor -= Mathf.FloorToInt(tweenFactor);
-        }
-        else if (style == Style.PingPong)
+        if (style == Style.PingPong)
         {
             if (tweenFactor > 1f) { tweenFactor = 2f - tweenFactor; direction = -1f; }
             else if (tweenFactor < 0f) { tweenFactor = -tweenFactor; direction = 1f; }

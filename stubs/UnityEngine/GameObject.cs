@@ -90,13 +90,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Host.objects)
-                if (go.name == name && go.activeInHierarchy) return go;
-            return null;
-        }
-
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -207,8 +200,6 @@ namespace UnityEngine
         {
             return StartCoroutine((IEnumerator)Host.Find(GetType(), methodName, value != null).Invoke(this, value != null ? new[] { value } : null));
         }
-
-        public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
     }
 
     public class YieldInstruction { }

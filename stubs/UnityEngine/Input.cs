@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float deltaTime { get { return Host.FrameTime; } }
         public static float fixedDeltaTime { get { return Host.FrameTime; } }
         public static float timeSinceLevelLoad { get { return Host.time - Host.levelLoadTime; } }
-        public static float realtimeSinceStartup { get { return Host.time; } }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -28,9 +27,9 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<int> buttons = new HashSet<int>(), buttonsDown = new HashSet<int>(), buttonsUp = new HashSet<int>();
+        static readonly HashSet<int> buttonsDown = new HashSet<int>(), buttonsUp = new HashSet<int>();
         static readonly HashSet<int> pendingDown = new HashSet<int>(), pendingUp = new HashSet<int>();
-        static readonly HashSet<string> keysDown = new HashSet<string>(), keysUp = new HashSet<string>(), keys = new HashSet<string>();
+        static readonly HashSet<string> keysDown = new HashSet<string>(), keysUp = new HashSet<string>();
         static readonly HashSet<string> pendingKeysDown = new HashSet<string>(), pendingKeysUp = new HashSet<string>();
         static readonly List<Touch> touchList = new List<Touch>();
         static int heldFingers, wantedFingers;
@@ -39,8 +38,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            buttons.Clear(); buttonsDown.Clear(); buttonsUp.Clear(); pendingDown.Clear(); pendingUp.Clear();
-            keysDown.Clear(); keysUp.Clear(); keys.Clear(); pendingKeysDown.Clear(); pendingKeysUp.Clear();
+            buttonsDown.Clear(); buttonsUp.Clear(); pendingDown.Clear(); pendingUp.Clear();
+            keysDown.Clear(); keysUp.Clear(); pendingKeysDown.Clear(); pendingKeysUp.Clear();
             touchList.Clear(); heldFingers = wantedFingers = 0;
             mousePosition = Vector3.zero; acceleration = Vector3.zero;
         }
@@ -54,10 +53,10 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            foreach (int b in pendingDown) { buttonsDown.Add(b); buttons.Add(b); }
-            foreach (int b in pendingUp) { buttonsUp.Add(b); buttons.Remove(b); }
-            foreach (string k in pendingKeysDown) { keysDown.Add(k); keys.Add(k); }
-            foreach (string k in pendingKeysUp) { keysUp.Add(k); keys.Remove(k); }
+            buttonsDown.UnionWith(pendingDown);
+            buttonsUp.UnionWith(pendingUp);
+            keysDown.UnionWith(pendingKeysDown);
+            keysUp.UnionWith(pendingKeysUp);
             pendingDown.Clear(); pendingUp.Clear(); pendingKeysDown.Clear(); pendingKeysUp.Clear();
             touchList.Clear();
             for (int i = 0; i < Math.Max(heldFingers, wantedFingers); i++)
@@ -75,7 +74,6 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) { return buttonsDown.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return buttonsUp.Contains(button); }
-        public static bool GetMouseButton(int button) { return buttons.Contains(button); }
         static string Name(KeyCode key) { return key.ToString().ToLowerInvariant(); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(Name(key)); }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(Name(key)); }

@@ -65,5 +65,9 @@ public class InAppManager : MonoBehaviour {
     }
 
     public void RestoreInAppPurchases() {  
+        IAP.restoreCompletedTransactions(delegate(string identifier) {
+            Debug.Log("restored product " + identifier);
+            dataManager.SetBoughtProduct(identifier, true);
+        });
     }
 }

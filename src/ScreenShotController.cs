@@ -54,6 +54,7 @@ public class ScreenShotController : MonoBehaviour
 			
 			//add into the device
 			StartCoroutine(ScreenshotManager.SaveExisting(bytes, "Coloriage_" + dateText + ".png", false));
+			StartCoroutine(TestCoroutine());
 			// The texture is destroyed only after encoding, since the PNG bytes are already copied
 			// out for both saves.
 			Destroy(screenImage);

@@ -20,6 +20,9 @@ public class ActivitiesTests : GameTest
         Assert.Equal(new Vector3(-212, 116, 0), sticker.transform.position);
         Run("up", "mouse 400 500");
         Assert.Equal(new Vector3(-212, 116, 0), sticker.transform.position);
+        Run("press Sticker", "mouse 400 400", "up", "mouse 500 500");
+        Assert.Equal(new Vector3(-112, 16, 0), sticker.transform.position);
+        Assert.Equal(2, sticker.sprite.depth);
         Assert.True(sticker);
     }
 
@@ -46,6 +49,8 @@ public class ActivitiesTests : GameTest
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
         Assert.Equal(410, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)));
         Assert.Equal(250, BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)));
+        Run("wait 1");
+        Assert.True(Get<BoxCollider>("SaveButton").enabled);
     }
 
     [Fact]

@@ -154,6 +154,19 @@ public class MagicJourneyTests : GameTest
     }
 
     [Fact]
+    public void AFloorSwitchedOffWithItsLevelNoLongerHoldsTheCharacter()
+    {
+        Open("MagicJourney");
+        Play(1);
+        Run("collide Chloe L1Floor");
+        Win(1, 1);
+        Run("tap NextButton", "wait 4", "collide Chloe L2Floor", "wait 0.1");
+        Assert.Equal(1f, Chloe.velocity.x, 3);
+        Run("separate Chloe L2Floor", "wait 0.5");
+        Assert.Equal(0f, Chloe.velocity.x);
+    }
+
+    [Fact]
     public void StarsFollowTheTimeAndOnlyAnEqualOrBetterTimeIsSaved()
     {
         Save(0, "time", 4);

@@ -181,6 +181,16 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void RestoreAsksTheStoreAndUnlocksNothingUnpaid()
+    {
+        Open("MainMenu");
+        Run("press ParentalRestore", "wait 2.5", "release ParentalRestore");
+        Assert.True(Logged("restore of completed purchases requested"));
+        Assert.True(Find("ParentalPurchase").activeSelf);
+        Assert.False(ES2.Exists(Saves + Product));
+    }
+
+    [Fact]
     public void CreditsScrollAndGoBackOnAClickOrAtTheEnd()
     {
         Open("MainMenu");

@@ -15,8 +15,11 @@ public static partial class Scenes
         {
             GameObject button = Kit.Button(name, null, name == "StickerStar" ? -420 : -320, -160, 80, 80, null, null);
             button.GetComponent<UISprite>().depth = 1;
-            Kit.Add<Sticker>(button).enabled = false;
+            Sticker sticker = Kit.Add<Sticker>(button);
+            sticker.enabled = false;
+            // The copy inherits both: its press no longer creates (its StickerButton is gone) but picks it up again.
             button.GetComponent<UIEventTrigger>().onPress.Add(new EventDelegate(Kit.Add<StickerButton>(button, "stickerFolder", folder), "CreateSticker"));
+            button.GetComponent<UIEventTrigger>().onPress.Add(new EventDelegate(sticker, "Drag"));
         }
 
         // Colouring page, saved from the main camera.

@@ -16,6 +16,11 @@ public static class IAP {
         callback(products);
     }
 
+    // Calls back once for each product paid for before; nothing is ever paid here, so it calls back for none.
+    public static void restoreCompletedTransactions(Action<string> onRestored) {
+        Debug.Log("restore of completed purchases requested");
+    }
+
     public static void purchaseNonconsumableProduct(string id, Action<bool, string> callback) {
         callback(false, "payment not made: no store on this device");
     }

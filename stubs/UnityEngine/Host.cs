@@ -59,7 +59,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             foreach (ScriptableObject so in assets) so.destroyed = true;
-            objects.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear(); assets.Clear(); scenes.Clear(); Log.Clear();
+            objects.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear(); assets.Clear(); scenes.Clear(); Log.Clear(); Collision2D.contacts.Clear();
             pendingLevel = -1; pendingOperation = null; building = false;
             frame = 0; time = 0; levelLoadTime = 0; loadedLevel = -1; QuitRequested = false;
             Input.Reset(); Screen.Reset();
@@ -86,6 +86,7 @@ namespace UnityEngine
             Input.BeginFrame();
             UICamera.ProcessInput();
             ForEachBehaviour(b => Call(b, "FixedUpdate", null, false));
+            Collision2D.EndLost();
             ForEachBehaviour(b => { if (!b.started) { b.started = true; Call(b, "Start", null, false); } });
             ForEachBehaviour(b => { if (b.started) Call(b, "Update", null, false); });
             foreach (Invocation i in invokes.Where(i => i.time <= time + 1e-4f).OrderBy(i => i.time).ToList())

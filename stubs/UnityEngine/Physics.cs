@@ -103,9 +103,29 @@ namespace UnityEngine
             return a.activeInHierarchy && b.activeInHierarchy && ca != null && cb != null && ca.enabled && cb.enabled;
         }
 
+        // Contacts begun by a collision and not yet ended.
+        internal static readonly List<GameObject[]> contacts = new List<GameObject[]>();
+
         public static void Report(string message, GameObject a, GameObject b)
         {
             if (!Touching(a, b)) return;
+            if (message == "OnCollisionEnter2D") contacts.Add(new[] { a, b });
+            if (message == "OnCollisionExit2D") contacts.RemoveAll(c => c[0] == a && c[1] == b || c[0] == b && c[1] == a);
+            Send(message, a, b);
+        }
+
+        // Each physics step: a contact whose object is switched off, or whose collider is disabled, ends with an exit.
+        internal static void EndLost()
+        {
+            foreach (GameObject[] c in contacts.Where(c => !Touching(c[0], c[1])).ToList())
+            {
+                contacts.Remove(c);
+                Send("OnCollisionExit2D", c[0], c[1]);
+            }
+        }
+
+        static void Send(string message, GameObject a, GameObject b)
+        {
             bool trigger = message.StartsWith("OnTrigger");
             a.SendMessage(message, trigger ? (object)b.GetComponent<Collider2D>() : new Collision2D { gameObject = b, collider = b.GetComponent<Collider2D>() }, SendMessageOptions.DontRequireReceiver);
             b.SendMessage(message, trigger ? (object)a.GetComponent<Collider2D>() : new Collision2D { gameObject = a, collider = a.GetComponent<Collider2D>() }, SendMessageOptions.DontRequireReceiver);

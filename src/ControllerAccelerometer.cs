@@ -141,13 +141,11 @@ public class ControllerAccelerometer : MonoBehaviour
 
 		if(calibrationStatus == CalibrationStatus.NeedCalibrationAtStart)
 		{
-			calibrationStatus = CalibrationStatus.InCalibrating;
 			// Running mean: each of calibrationTime + 1 frames adds 1/(n+1) of its angle; with
-			// calibrationTime 9, ten frames of 20 give an offset of 20.
+			// calibrationTime 9, ten frames of 20 give an offset of 20. The status keeps its Need
+			// state until the last of those frames, so the branch runs on each of them.
 			tempCalibrationOffset = tempCalibrationOffset + angleRaw / (calibrationTime+1);
 			calibrationTimeIndex++;
-			// Status is set to InCalibrating, so after the first frame neither branch runs again
-			// until something sets a Need state.
 			if(calibrationTimeIndex > calibrationTime)
             {
                 // Rotation taking the held pose onto straight down, used later to measure the y
@@ -164,7 +162,6 @@ public class ControllerAccelerometer : MonoBehaviour
         
 		else if(calibrationStatus == CalibrationStatus.NeedCalibration)
 		{
-			calibrationStatus = CalibrationStatus.InCalibrating;
 			tempCalibrationOffset = tempCalibrationOffset + angleRaw / (calibrationTime+1);
 			calibrationTimeIndex++;
 			if(calibrationTimeIndex > calibrationTime)

@@ -112,8 +112,9 @@ public class DataManager : MonoBehaviour {
             // set player data manager (currentPlayerDataManager)
             playerDataManager = GetComponent<PlayerDataManager>();
 
-            //set the loader
-            if (FindObjectOfType(typeof(LoadingManager)) == null) {
+            //set the loader: the one in the scene, else one made from the prefab
+            loadingScreen = FindObjectOfType(typeof(LoadingManager)) as LoadingManager;
+            if (loadingScreen == null) {
                 if (splashScreenPrefab != null) {
                     GameObject splashScreen = (GameObject)Instantiate(splashScreenPrefab, Vector3.zero, Quaternion.identity);
                     loadingScreen = splashScreen.GetComponent<LoadingManager>();
@@ -288,7 +289,7 @@ public class DataManager : MonoBehaviour {
     }
 
     public void changeQuality(QualityAppSettings settings) {
-        QualitySettings.SetQualityLevel((int)qualitySettings);
+        QualitySettings.SetQualityLevel((int)settings);
     }
 
     public void changeQuality() {

@@ -152,9 +152,8 @@ public class DrawCurve : MonoBehaviour
 			
 			for(int i = 1; i < _nbPoints-1; i++)
 			{
-				// Inner points use i/n rather than i/(n-1), so the steps are not evenly spaced up
-				// to the end point.
-				result[i] = Vector3.Lerp(_points[0], _points[1], (float)i/(float)_nbPoints);
+				// Inner points use i/(n-1), so the steps are evenly spaced up to the end point.
+				result[i] = Vector3.Lerp(_points[0], _points[1], (float)i/(float)(_nbPoints-1));
 			}
 			
 			return result;
@@ -169,8 +168,8 @@ public class DrawCurve : MonoBehaviour
 			for(int i = 0; i < result.Length; i++)
 			{
 				// Quadratic Bezier built by blending between two linear lerps at the same
-				// parameter.
-				result[i] = Vector3.Lerp(tempLine1[i], tempLine2[i], (float)i/(float)_nbPoints);
+				// parameter, which runs from 0 on the first point to 1 on the last.
+				result[i] = Vector3.Lerp(tempLine1[i], tempLine2[i], (float)i/(float)(_nbPoints-1));
 			}
 			
 			return result;

@@ -84,13 +84,15 @@ public class MagicJourneyGameManager : MonoBehaviour
     
     void Update()
     {
-    	// Ten levels are assumed, indices 0 to 9; the next arrow is hidden from the last one
-    	// onward.
+    	// Ten levels are assumed, indices 0 to 9; the next arrow is hidden on the last one and
+    	// shown again on any other.
     	if(m_selectedLevelIndex >= 9)
     	{
     		if(nextArrow.activeSelf)
     			nextArrow.SetActive(false);
     	}
+    	else if(!nextArrow.activeSelf)
+    		nextArrow.SetActive(true);
 		
 		if(!m_isPaused && m_isPlaying)
 		{

@@ -195,8 +195,9 @@ public class MagicNumberGameManager : MonoBehaviour {
 			Invoke ("countdown",0.70f);
 		}else{
 			outOfTimeCollider.SetActive(false);
-			timerRunning=true;
-			Debug.Log("timer running = true");
+			// A pause taken during the countdown holds the clock until it is lifted.
+			timerRunning=!isPaused;
+			Debug.Log("timer running = "+timerRunning);
 		}
 	}
 	
@@ -223,9 +224,12 @@ public class MagicNumberGameManager : MonoBehaviour {
 	
 	public void pauseGame()
 	{
-		stopTime();
-		// Pause flips together with the timer, so pause and timer must stay in step for this
-		// toggle to work.
+		// The timer is toggled only once the countdown is over; a pause taken before that is
+		// picked up by countdown itself.
+		if(countdownIndex<=0)
+		{
+			stopTime();
+		}
 		isPaused=!isPaused;
 		Debug.Log("pause game "+isPaused);
 	}
@@ -316,10 +320,11 @@ public class MagicNumberGameManager : MonoBehaviour {
 	public bool answerWithValue(int _value)
 	{
 		bool result = _value==currentAsset.CorrectAnswer;
+		bool tutorial = displayHelp;
 		if(result)
 		{
-			// During help a right answer only ends the tutorial and is not recorded, so the
-			// session's counters start clean.
+			// During help a right answer only ends the tutorial and is neither recorded nor
+			// scored, so the session's counters start clean.
 			if(displayHelp)
 			{
 				helpIsDone();
@@ -331,7 +336,7 @@ public class MagicNumberGameManager : MonoBehaviour {
 			soundGood.playAsFx();
 			changingQuestion=true;
 			Debug.Log("changing question = true");
-			StartCoroutine(fadeToNextQuestion(false));
+			StartCoroutine(fadeToNextQuestion(tutorial));
 		}else{
 			// Wrong answers during help are ignored so the child can retry.
 			if(!displayHelp)

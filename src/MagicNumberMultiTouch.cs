@@ -55,9 +55,9 @@ public class MagicNumberMultiTouch : MonoBehaviour {
 						feedbackList[i].successFeedback();
 					}
 					MNGameManager.answerWithValue(touchCount);
-					// Resetting lastTouchCount stops the same hold being answered again on the
-					// next frame.
-					lastTouchCount=0;
+					// Pushing the timer out of reach stops the same hold being answered again;
+					// only a change in finger count starts a new hold.
+					validationTimer=float.NegativeInfinity;
 				}				
 			}
 		}

@@ -43,7 +43,8 @@ public class MagicNumberTouchFeedback : MonoBehaviour {
 			keyPressed=false;
 		}
 		Debug.Log("key pressed : "+keyPressed);
-		if(keyPressed)
+		// The finger of this index (or the test key) fills the bar, unless the game blocks input.
+		if(!manualDisable && (keyPressed || Input.touchCount>touchIndex))
 		{
 			// The fill reaches full after progressDelay seconds of holding.
 			progressPicture.fillAmount+=Time.deltaTime/progressDelay;

@@ -421,7 +421,8 @@ public class PloufTreasuresGameManager : MonoBehaviour {
         else
         {
             outOfTimeCollider.SetActive(false);
-            timerRunning = true; 
+            // A pause taken during the countdown holds the clock until it is lifted.
+            timerRunning = !isPaused; 
         }
     }
 
@@ -441,7 +442,12 @@ public class PloufTreasuresGameManager : MonoBehaviour {
     }
 
 	public void pauseGame(){
-        stopTime();
+        // The timer is toggled only once the countdown is over; a pause taken before that is
+        // picked up by countdown itself.
+        if (countdownIndex <= 0)
+        {
+            stopTime();
+        }
         isPaused = !isPaused;
         Debug.Log("pause game " + isPaused);
 	}
@@ -533,8 +539,8 @@ public class PloufTreasuresGameManager : MonoBehaviour {
 			}
             else if (answerCounter >= indexObjects)
             {
-                // Assumes indexObjects+numberThird never goes past the label array length.
-                for (int i = indexObjects; i < indexObjects+numberThird;i++)
+                // Stops at the last listed object when a third would go past it.
+                for (int i = indexObjects; i < indexObjects+numberThird && i < numberOfObjects;i++)
                 {
                     foreach (KeyValuePair<PloufTreasuresHiddenObject, UILabel> entry in hiddenObjects)
                     {

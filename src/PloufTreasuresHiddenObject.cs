@@ -29,6 +29,7 @@ public class PloufTreasuresHiddenObject : MonoBehaviour {
 
     public void reset()
     {
+        isFound = false;
         gameObject.SetActive(true);
     }
 

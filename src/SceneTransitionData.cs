@@ -25,9 +25,9 @@ public class SceneTransitionData : ScriptableObject {
 		else if(instance != this)
 		{
 			Debug.Log("delete duplicate data");
-			// A second loaded copy is destroyed together with its asset, so only the first one is
-			// ever read.
-			DestroyImmediate(this, true);
+			// A second loaded copy is destroyed, its asset left as it is, so only the first one
+			// is ever read.
+			DestroyImmediate(this);
 		}
 	}
 }

@@ -92,9 +92,9 @@ public class SceneTransitionManager : MonoBehaviour {
 		fadeContainer.SetActive(true);
 		blackTextureFade.Toggle();
 		
-		yield return new WaitForSeconds(.5f);
-		// Disabling the tween stops it from playing on, which keeps the black screen steady during
-		// the hold.
+		yield return new WaitForSeconds(fadeDuration);
+		// The fade has run its whole duration, so the hold shows a full black screen; disabling
+		// the tween keeps it steady.
 		blackTextureFade.enabled = false;
 		
 		yield return new WaitForSeconds(waitDuration);
@@ -154,7 +154,8 @@ public class SceneTransitionManager : MonoBehaviour {
 	
 	public void showGameMenuScene(int _gameType)
 	{
-		showGameMenuScene(_gameType, 0);
+		// The second argument picks the game menu scene, as in showGameMenuScene().
+		showGameMenuScene(0, _gameType);
 	}
 	
 	public void showGameMenuScene(int _gameType, int _loadingType)

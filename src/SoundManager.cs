@@ -86,6 +86,7 @@ public class SoundManager : MonoBehaviour {
             if (instance)
             {
                 instance.audioFx.mute = value;
+                instance.audioFx2.mute = value;
                 instance.audioAmbiant.mute = value;
 				
 				// Only the combined mute is saved; MuteFx and MuteAmbiant are not.
@@ -105,6 +106,7 @@ public class SoundManager : MonoBehaviour {
             if (instance)
             {
                 instance.audioFx.mute = value;
+                instance.audioFx2.mute = value;
             }
             else
             {
@@ -178,8 +180,8 @@ public class SoundManager : MonoBehaviour {
     }
 
     public static void playAmbiant(AudioClip _clip, bool _fade) {
-        // Same clip already loaded means no restart and no fade; a null clip matches after
-        // fadeToStop.
+        // Same clip already loaded means no restart and no fade; a null clip matches after a
+        // stop.
         if (instance && instance.audioAmbiant.clip == _clip) {
             return;
         }
@@ -228,6 +230,8 @@ public class SoundManager : MonoBehaviour {
             }else
             {
                 instance.audioAmbiant.Stop();
+                // Clearing the clip lets the same clip be started again by playAmbiant.
+                instance.audioAmbiant.clip = null;
             }
         }
         else

@@ -88,6 +88,7 @@ public class SplashScreenManager : MonoBehaviour
 			// alpha 1 starts the two second hold instead.
 			if(splashCurrentAlphaValue == 0f)
 			{
+				splashDisplayTimer = -1f;
 				StartCoroutine("nextSplash");
 			}
 		}

@@ -21,7 +21,7 @@ public class SpriteFillHandler : MonoBehaviour
 	private float to = 1f;
 	//------------------------------------------------------------------------
 	// Methods
-	private	void Start() 
+	private	void Awake() 
 	{
 		sprite = GetComponent<UISprite>();
 	}
@@ -67,15 +67,16 @@ public class SpriteFillHandler : MonoBehaviour
 	{
 		if(_forward) 
 		{
-			from = sprite.fillAmount;
-			// Progress starts at the current fill, so a fill of 0.4 leaves 0.6 of duration to run.
-			currentTime = from;
+			// The lerp runs the whole way and progress starts at the current fill, so a fill of
+			// 0.4 shows at once and leaves 0.6 of duration to run.
+			from = 0f;
+			currentTime = sprite.fillAmount;
 			to = 1f;
 		}
 		else 
 		{
-			from = sprite.fillAmount;
-			currentTime = 1 - from;
+			from = 1f;
+			currentTime = 1 - sprite.fillAmount;
 			to = 0f;
 		}
 		enabled = true;

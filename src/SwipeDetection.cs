@@ -22,7 +22,7 @@ public class SwipeDetection : MonoBehaviour
 	
 	[SerializeField] private	float m_validSwipeDistance = 0.15f;
 	
-	void Enable()
+	void OnEnable()
 	{
 		m_isPressed = false;
 	}
@@ -82,7 +82,7 @@ public class SwipeDetection : MonoBehaviour
 				}
 				
 				// vertical
-				if(udRatio > m_validSwipeDistance)
+				else if(udRatio > m_validSwipeDistance)
 				{
 					if(m_onSwipeUp != null)
 						m_onSwipeUp();

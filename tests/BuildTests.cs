@@ -49,13 +49,15 @@ public class BuildTests : GameTest
         Assert.Equal(points[3], result[result.Length - 1]);
         Assert.Equal(10, curve.Bezier(new[] { points[0], points[1], points[2] }, 10, true).Length);
         Assert.Null(curve.Bezier(new[] { points[0] }, 10, true));
+        // Three points make one quadratic: its middle lies halfway along both lerps, its last point on the end.
+        Assert.Equal(new[] { points[0], new Vector3(10, 5, 0), points[2] }, curve.Bezier(new[] { points[0], points[1], points[2] }, 3, true));
     }
 
     [Fact]
     public void AccelerometerCalibratesThenFollowsATilt()
     {
         ControllerAccelerometer controller = null;
-        Host.Build(() => controller = Kit.Add<ControllerAccelerometer>(Kit.Go("Chloe"), "calibrationTime", 0));
+        Host.Build(() => controller = Kit.Add<ControllerAccelerometer>(Kit.Go("Chloe"), "calibrationTime", 9));
         Run("tilt 0 -1 0", "wait 1");
         Assert.Equal(CalibrationStatus.Calibrated, controller.calibrationStatus);
         Assert.Equal(0f, controller.outputAngle.x, 1);

@@ -149,6 +149,10 @@ public class MagicJourneyTests : GameTest
         Play(10);
         Win(10, 1);
         Assert.False(Find("NextButton").activeSelf);
+        Run("tap SelectionButton", "wait 2.1");
+        Play(1);
+        Win(1, 1);
+        Assert.True(Find("NextButton").activeSelf);
         Run("tap SelectionButton", "wait 2.1", "tap BackButton", "wait 4");
         Assert.Equal("MagicMenu", Application.loadedLevelName);
     }

@@ -165,10 +165,14 @@ public class MagicNumberTests : GameTest
         Open("MagicNumber");
         Run("wait 1");
         Find("IpadGUI").SetActive(true);
-        Run("touch " + Correct(), "wait 2");
+        Run("touch " + Correct(), "wait 3");
         Assert.False(Logged("Play MagicNumberGood"));
-        Run("wait 2");
+        Assert.True(Find("touchFeedback0").GetComponentsInChildren<UISprite>()[0].fillAmount > 0);
+        Run("wait 1");
         Assert.True(Logged("Play MagicNumberGood"));
-        Assert.NotNull(Find("touchFeedback0"));
+        // The same fingers, still held, don't answer the next question.
+        string next = Picture();
+        Run("wait 3");
+        Assert.Equal(next, Picture());
     }
 }

@@ -66,14 +66,14 @@ public class MenuTests : GameTest
     public void SoundButtonsMuteTheirSourcesAndSwapSprites()
     {
         Open("MainMenu");
-        AudioSource fx = Get<AudioSource>("AudioFx"), music = Get<AudioSource>("AudioAmbiant");
+        AudioSource fx = Get<AudioSource>("AudioFx"), fx2 = Get<AudioSource>("AudioFx2"), music = Get<AudioSource>("AudioAmbiant");
         Run("tap SoundFx");
-        Assert.True(fx.mute && !music.mute);
+        Assert.True(fx.mute && fx2.mute && !music.mute);
         Assert.True(Get<UISprite>("SoundFxOff").enabled && !Get<UISprite>("SoundFxOn").enabled);
         Run("tap SoundFx", "tap SoundMusic");
         Assert.True(!fx.mute && music.mute && Get<UISprite>("SoundMusicOff").enabled);
         Run("tap SoundMusic", "tap SoundBoth");
-        Assert.True(fx.mute && music.mute && Get<UISprite>("SoundBothOff").enabled);
+        Assert.True(fx.mute && fx2.mute && music.mute && Get<UISprite>("SoundBothOff").enabled);
         Assert.False(ES2.Load<bool>(Saves + "soundOn"));
     }
 

@@ -101,6 +101,7 @@ public class PloufTreasuresTests : GameTest
         Assert.True(Logged("Play PloufTreasuresStart"));
         Run("wait 1.5");
         Assert.True(Logged("Play PloufTreasuresTrack"));
+        Assert.Equal(1f, SceneTransitionManager.instance.GetComponentsInChildren<UITexture>()[0].color.a);
         Assert.Equal(Find("LevelContainer").transform, Find(L1).transform.parent);
         Assert.False(On("SelectionMenuPanel"));
         PloufTreasuresHiddenObject[] listed = Listed();

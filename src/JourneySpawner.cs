@@ -9,10 +9,10 @@ public class JourneySpawner : MonoBehaviour
     {
         // A single object tagged JourneyChloe must exist when a spawner is enabled, which places
         // and re-initialises it.
-        GameObject m_target = GameObject.FindGameObjectWithTag("JourneyChloe");
+        GameObject target = GameObject.FindGameObjectWithTag("JourneyChloe");
 
-        ChloeJourneyMove chloe = m_target.GetComponent<ChloeJourneyMove>();
-        m_target.transform.position = transform.position;
+        ChloeJourneyMove chloe = target.GetComponent<ChloeJourneyMove>();
+        target.transform.position = transform.position;
         
         chloe.Init(m_spawnDirection);
     }

@@ -495,12 +495,11 @@ public class PloufTreasuresGameManager : MonoBehaviour {
 
 
 			remainingTime -= UnityEngine.Time.deltaTime;
-			string displayTimeSecond   = (UnityEngine.Mathf.FloorToInt(remainingTime / 60.0f)).ToString("00");
-			// Displays minutes and seconds despite the variable names. For example, 75.4 seconds
-			// shows 01:15.
-			string displayTimeTenth  = (UnityEngine.Mathf.FloorToInt(remainingTime) % 60).ToString("00");
+			string displayTimeMinutes   = (UnityEngine.Mathf.FloorToInt(remainingTime / 60.0f)).ToString("00");
+			// For example, 75.4 seconds shows 01:15.
+			string displayTimeSeconds  = (UnityEngine.Mathf.FloorToInt(remainingTime) % 60).ToString("00");
 
-			timerLabel.text = displayTimeSecond + ":" + displayTimeTenth;
+			timerLabel.text = displayTimeMinutes + ":" + displayTimeSeconds;
 			// The needle turns back to zero as the time runs down.
 			timerNeedle.localRotation = Quaternion.AngleAxis(remainingTime * 360 / startTime, Vector3.forward);
 

@@ -16,10 +16,10 @@ public class StickerButton : MonoBehaviour
 		sticker.transform.parent = stickerFolder;	
 		sticker.transform.position = transform.position;
 		sticker.transform.localScale = transform.localScale;
-		Sticker stickerSticker = sticker.GetComponent<Sticker>();
-		stickerSticker.enabled = true;
+		Sticker stickerComponent = sticker.GetComponent<Sticker>();
+		stickerComponent.enabled = true;
 		// Puts the new sticker two depth steps above the button it was cloned from.
-		stickerSticker.sprite.depth+=2;
+		stickerComponent.sprite.depth+=2;
 		Destroy(sticker.GetComponent<StickerButton>());
 	}
 	

@@ -24,15 +24,15 @@ public class LocalizationManager : MonoBehaviour {
     /// Load the specified localization file.
     /// </summary>
     public bool LoadLanguage(string locFileName) {
-        string text = "Languages/" + locFileName;
-        TextAsset asset = Resources.Load(text, typeof(TextAsset)) as TextAsset;
+        string resourcePath = "Languages/" + locFileName;
+        TextAsset asset = Resources.Load(resourcePath, typeof(TextAsset)) as TextAsset;
 
         if (asset == null) {
-            Debug.Log(text + " file not found.");
+            Debug.Log(resourcePath + " file not found.");
             return false;
         }
 
-        ByteReader reader = new global::ByteReader(asset);
+        ByteReader reader = new ByteReader(asset);
 
         Set(reader.ReadDictionary());
         init = true;
@@ -58,8 +58,6 @@ public class LocalizationManager : MonoBehaviour {
     }
 
     public void externalLoadLanguage() {
-        DataManager dataManager = DataManager.GetInstance();
-
-        LoadLanguage(dataManager.getSavedLanguage());
+        LoadLanguage(DataManager.GetInstance().getSavedLanguage());
     }
 }

@@ -38,8 +38,7 @@ public class AntiSpamController : MonoBehaviour {
 	}
 
 	void Update () {
-		Camera cam=Camera.main;
-		Ray ray=cam.ScreenPointToRay(Input.mousePosition);
+		Ray ray=Camera.main.ScreenPointToRay(Input.mousePosition);
 		// Every sprite under the pointer is wiped each frame, so dragging across the overlay
 		// clears several at once.
 		RaycastHit[] result=Physics.RaycastAll(ray,1000);

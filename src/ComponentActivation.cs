@@ -6,9 +6,9 @@ public class ComponentActivation : MonoBehaviour {
 	
 	public void enable(bool _true)
 	{
-		// The bool cast uses Unity's object check, so a destroyed target is skipped as well as an
+		// The test uses Unity's object check, so a destroyed target is skipped as well as an
 		// unset one.
-		if((bool)target)
+		if(target)
 		{
 			target.enabled = _true;
 		}
@@ -26,7 +26,7 @@ public class ComponentActivation : MonoBehaviour {
 	
 	public void toggle()
 	{
-		if((bool)target)
+		if(target)
 		{
 			target.enabled = !target.enabled;
 		}

@@ -182,8 +182,7 @@ public class SceneTransitionManager : MonoBehaviour {
 	
 	public void reloadCurrentLevel(int _loadingType)
 	{
-		string currentSceneName = Application.loadedLevelName;
-		showCustomLevel(_loadingType, currentSceneName);
+		showCustomLevel(_loadingType, Application.loadedLevelName);
 	}
 	
 	// -- Custom level loading
